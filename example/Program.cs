@@ -73,7 +73,7 @@ public static class Program
 					GameObject player = GameObject.FindGameObjectWithTag("Player");
 					if (zone == null || player == null)
 					{
-						return "no " + name + " and player here";
+						return "no zone " + name + " or no player here";
 					}
 					Engine.Trigger(player, zone, words[0] == "enter");
 					break;
@@ -86,7 +86,7 @@ public static class Program
 					return "unknown command: " + line;
 			}
 		}
-		catch (Exception e) when (e is ArgumentException || e is FormatException)
+		catch (Exception e) when (e is ArgumentException || e is FormatException || e is TargetParameterCountException)
 		{
 			return "can't read: " + line;
 		}

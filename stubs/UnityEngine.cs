@@ -545,11 +545,9 @@ namespace UnityEngine
 	{
 	}
 
+	/// <summary>Only the alpha is kept; nothing is drawn, so black and every other hue look alike.</summary>
 	public struct Color
 	{
-		public float r;
-		public float g;
-		public float b;
 		public float a;
 
 		public static Color black

@@ -41,8 +41,8 @@ public class CanvasController : MonoBehaviour
 
     void Update()
     {
-        //If The Escape Key Is Pressed
-        if (Input.GetKeyUp(KeyCode.Escape))
+        //If The Escape Key Is Pressed While No End Dialog Is Shown
+        if (Input.GetKeyUp(KeyCode.Escape) && !IsSuccess && !IsFailed)
         {
             //If The Game Is Not Currently Paused
             if (!isPaused)

@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 public class VehcileMassModifier : MonoBehaviour
 {
 	public bool IsHeavier = false;
+	int WetZones = 0;
     void Awake()
     {
 
@@ -18,8 +19,9 @@ public class VehcileMassModifier : MonoBehaviour
 	{
 		if ((col.gameObject.tag.Contains("Water") || col.gameObject.tag.Equals("Mud")))
 		{
-			// ChangeTorqueValue runs once on entering wet ground and once on leaving it.
+			// ChangeTorqueValue runs once on entering wet ground and once on leaving the last of it.
 			// Overlapping water and mud zones do not stack.
+			WetZones++;
 			if (!IsHeavier)
 			{
 				IsHeavier = true;
@@ -31,7 +33,8 @@ public class VehcileMassModifier : MonoBehaviour
 	{
 		if ((col.gameObject.tag.Contains("Water") || col.gameObject.tag.Equals("Mud")))
 		{
-			if (IsHeavier)
+			WetZones--;
+			if (IsHeavier && WetZones == 0)
 			{
 				IsHeavier = false;
 				GetComponent<car>().ChangeTorqueValue();

@@ -230,14 +230,19 @@ public class GameTests
 	}
 
 	[Fact]
-	public void GameOver_IsNotShownAfterTheLevelWasCompleted()
+	public void EndDialogs_KeepTheGameStoppedOnEscape_AndGameOverIsNotShownAfterCompletion()
 	{
 		Level(1);
 		Run("enter Goal", "enter Fall", "wait 1.1");
 		Assert.True(Active("LevelCompleteDialogue"));
 		Run("key Escape", "key Escape", "wait 3");
-		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0, Time.timeScale);
+		Assert.False(Active("GamePlayGraphics"));
 		Assert.False(Active("GameOverDialogue"));
+		Level(1);
+		Run("enter Fall", "wait 3.1", "key Escape", "key Escape");
+		Assert.Equal(0, Time.timeScale);
+		Assert.False(Active("GamePlayGraphics"));
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public class VehicleCollsion : MonoBehaviour
     void Start()
     {
 		// This is looked up once, so a CanvasController must already exist in the scene.
-		MainCanvas = FindObjectOfType<CanvasController>() as CanvasController;
+		MainCanvas = FindObjectOfType<CanvasController>();
     }
 
 

@@ -17,9 +17,9 @@ public class autotest : MonoBehaviour
 	/// </summary>
 	IEnumerator autostringfn()
 	{
-		foreach (var latter in autostring.ToCharArray())
+		foreach (var letter in autostring)
 		{
-			txtaree.text +=latter;
+			txtaree.text +=letter;
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
